@@ -29,10 +29,9 @@ namespace TVKING_CS
 
 
 		/// <summary>
-		/// This does not override object.ToString, so calls made through an object reference return
-		/// the type name.
+		/// 編集対象文字列を返す
 		/// </summary>
-		public string ToString()
+		public override string ToString()
 		{
 			return strTarget;
 		}
@@ -259,7 +258,7 @@ namespace TVKING_CS
 				{
 					//おわりまで変えず足りなかった時
 					int intPect = strTemp.Length - intPosition;
-					strA = strTemp.Substring(0,intPosition - 1);
+					strA = strTemp.Substring(0,intPosition);
 					strB = strWord.Substring(0,intPect);
 				}
 			}
@@ -270,7 +269,7 @@ namespace TVKING_CS
 				//全部交換時
 				if(strTemp.Length > intPect * -1 + intBeforeLen)
 				{
-					strC =strTemp.Substring(strTemp.Length + intPect,strTemp.Length + intPect - intBeforeLen);
+					strC =strTemp.Substring(strTemp.Length + intPect,intPect * -1);
 					strA = strTemp.Substring(0,strTemp.Length - (intPect * -1 + intBeforeLen));
 					strB = strWord;
 				}
@@ -312,9 +311,8 @@ namespace TVKING_CS
 		/// </summary>
 		public string BeforeAfterWord_Replace(string strHead,string strRear,string strWord)
 		{
-			// Replaces the first strHead through the first strRear with strWord. Only one
-			// character is dropped after the start of strRear. The text is unchanged when either
-			// marker is empty, missing, or out of order.
+			// Replaces the first strHead through the first strRear with strWord. The text is
+			// unchanged when either marker is empty, missing, or out of order.
 			string strTemp = strTarget;
 
 			if(strHead == "" || strRear == "")
@@ -333,9 +331,9 @@ namespace TVKING_CS
 			if(headIndex > -1 && rearIndex > -1 && headIndex < rearIndex)
 			{
 				strA = strTemp.Substring(0,headIndex);
-				if((( strTemp.Length - rearIndex) - 1) > 0)
+				if((( strTemp.Length - rearIndex) - strRear.Length) > 0)
 				{
-					strB = strTemp.Substring(rearIndex + 1,(strTemp.Length - rearIndex) - 1);
+					strB = strTemp.Substring(rearIndex + strRear.Length,(strTemp.Length - rearIndex) - strRear.Length);
 				}
 			
 				//つなげる
