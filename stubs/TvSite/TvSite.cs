@@ -53,7 +53,7 @@ namespace TVKING_CS
 			foreach (string strLine in strListings)
 			{
 				string[] cols = strLine.Split('\t');
-				if (cols.Length < 6 || cols[0] != strKey)
+				if (cols[0] != strKey)
 				{
 					continue;
 				}
