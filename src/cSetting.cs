@@ -9,7 +9,7 @@ namespace TVKING_CS
 	/// </summary>
 	public class cSetting
 	{
-		private const string strSetFileName = "Setting.xml";
+		private static readonly string strSetFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Setting.xml");
 
 		// 「キー,表示名」のチャンネル一覧とその件数
 		public int intNameCount;
@@ -24,13 +24,12 @@ namespace TVKING_CS
 		/// </summary>
 		public cSetting LoadXml()
 		{
-			string strPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strSetFileName);
-			if (!File.Exists(strPath))
+			if (!File.Exists(strSetFilePath))
 			{
 				return new cSetting();
 			}
 			XmlSerializer serializer = new XmlSerializer(typeof(cSetting));
-			using (StreamReader SR = new StreamReader(strPath))
+			using (StreamReader SR = new StreamReader(strSetFilePath))
 			{
 				return (cSetting)serializer.Deserialize(SR);
 			}
@@ -43,7 +42,7 @@ namespace TVKING_CS
 		{
 			intNameCount = strName.Length;
 			XmlSerializer serializer = new XmlSerializer(typeof(cSetting));
-			using (StreamWriter SW = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strSetFileName)))
+			using (StreamWriter SW = new StreamWriter(strSetFilePath))
 			{
 				serializer.Serialize(SW, this);
 			}
