@@ -239,9 +239,9 @@ namespace TVKING_CS
 		/// </summary>
 		public string GetProgramGenre(int i)
 		{
-			// The genre is the code between cell-genre- and " system". An unknown code gives "",
-			// which is not logged.
-			string strGenre = this.DataSubstring(i,"cell-genre-","",0," system",0);
+			// The genre is the code from the block's start (the split removed cell-genre-) up to
+			// " system". An unknown code gives "", which is not logged.
+			string strGenre = this.DataSubstring(i,"","",0," system",0);
 
 			if(strGenre == _ERROR_WORD)
 			{
@@ -344,8 +344,8 @@ namespace TVKING_CS
 			// This runs after "<BR>" so that complete tags are removed whole, and then only
 			// leftover "<BR" fragments are removed.
 			strContents = strContents.Replace("<BR","");
-			// "&amp" is removed before the '&' replacement so that it does not become "＆amp".
-			strContents = strContents.Replace("&amp","");
+			// "&amp;" becomes '&' before the '&' replacement so that it ends up as "＆".
+			strContents = strContents.Replace("&amp;","&");
 			strContents = strContents.Replace("'","’");
 			strContents = strContents.Replace("&","＆");
 

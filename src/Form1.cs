@@ -365,9 +365,8 @@ namespace TVKING_CS
                 string strFileData = SR.ReadToEnd();
                 Cls_AnalyzeTVData AnalyzeTVData = new Cls_AnalyzeTVData(strFileData, strNames[i][0] + ".html", _Exe_Dir + _Exe_Name + "_Error_Log.txt");
                 
-                // Only the first entry for which IsURL is true is used. strOverflow4 is declared
-                // outside the channel loop, so a page with no such entry keeps the link found on
-                // an earlier page.
+                // Only the first entry for which IsURL is true is used; a page with none gets "".
+                strOverflow4 = "";
                 for (Int32 intI = 0; intI < AnalyzeTVData.Program_Count; intI++)
                 {
                     Application.DoEvents();

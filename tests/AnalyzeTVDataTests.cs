@@ -11,7 +11,7 @@ namespace TVKING_CS.Tests
 		private static string Block(string strGenre, string strHeight, string strTitle)
 		{
 			return "<div class=\"cell-schedule cell-genre-" + strGenre + " system\">\r\n" +
-				"<div class=\"cell-genre-" + strGenre + " system\"" + strHeight + ">\r\n" +
+				"<div" + strHeight + ">\r\n" +
 				"<span class=\"td-minute\">30</span>\r\n" +
 				"<a href=\"/iepg.tvpi?id=000000012612132130\">iEPG</a>\r\n" +
 				"<span class=\"schedule-title\">" + strTitle + "</span>\r\n" +

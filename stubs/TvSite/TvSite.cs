@@ -66,7 +66,7 @@ namespace TVKING_CS
 				int intMinutes = int.Parse(cols[2]);
 				intId++;
 				sb.Append("<div class=\"cell-schedule cell-genre-" + cols[3] + " system\">\r\n");
-				sb.Append("<div class=\"cell-genre-" + cols[3] + " system\" style=\"height: " + (intMinutes * 3 - 1) + "px;\r\n\">\r\n");
+				sb.Append("<div style=\"height: " + (intMinutes * 3 - 1) + "px;\r\n\">\r\n");
 				sb.Append("<span class=\"td-minute\">" + dtStart.ToString("mm") + "</span>\r\n");
 				sb.Append("<a href=\"/iepg.tvpi?id=" + intId.ToString("D8") + dtStart.ToString("yyMMddHHmm") + "\">iEPG</a>\r\n");
 				sb.Append("<span class=\"schedule-title\">" + cols[4] + "</span>\r\n");
