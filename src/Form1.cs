@@ -342,7 +342,7 @@ namespace TVKING_CS
             Application.DoEvents();
 
             char[] SepComma = new char[] { ',' };
-            String strOverflow4 = "";
+            String strURL = "";
 
             cSet = cSet.LoadXml();
 
@@ -366,13 +366,13 @@ namespace TVKING_CS
                 Cls_AnalyzeTVData AnalyzeTVData = new Cls_AnalyzeTVData(strFileData, strNames[i][0] + ".html", _Exe_Dir + _Exe_Name + "_Error_Log.txt");
                 
                 // Only the first entry for which IsURL is true is used; a page with none gets "".
-                strOverflow4 = "";
+                strURL = "";
                 for (Int32 intI = 0; intI < AnalyzeTVData.Program_Count; intI++)
                 {
                     Application.DoEvents();
                     if (AnalyzeTVData.IsURL(intI))
                     {
-                        strOverflow4 = AnalyzeTVData.GetURL(intI);
+                        strURL = AnalyzeTVData.GetURL(intI);
                         break;
                     }
                 }
@@ -396,7 +396,7 @@ namespace TVKING_CS
                             // exception is swallowed by the empty catch below and the program is
                             // skipped.
                             WriteData.Channel = strNames[i][0].Remove(0, 3);
-                            WriteData.URL = strOverflow4;
+                            WriteData.URL = strURL;
                             string strLine = WriteData.Start.ToString("yyyy/MM/dd HH:mm") + "," + WriteData.Program;
                             // A program counts as a duplicate when both its start time and its
                             // title match an entry already kept. The first one seen is kept, and
