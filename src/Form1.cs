@@ -285,10 +285,10 @@ namespace TVKING_CS
                 webBrowser1.DocumentStream.Read(myByte, 0, intLength);
 
                 //html ソースの文字コーを指定し
-                Encoding haba = Encoding.GetEncoding(webBrowser1.Document.Encoding);
+                Encoding enc = Encoding.GetEncoding(webBrowser1.Document.Encoding);
 
-                //「haba」をstring型でhtmlに代入する。これでhtmlソースがstring型に代入された
-                string html = haba.GetString(myByte);
+                //「enc」をstring型でhtmlに代入する。これでhtmlソースがstring型に代入された
+                string html = enc.GetString(myByte);
 
                 //シフトjisへの変換と、記号(～)などの文字化け回避の為のコード変換　２つ
                 byte[] b1 = new byte[] { 0xe3, 0x80, 0x9c };
@@ -300,14 +300,14 @@ namespace TVKING_CS
                 // marker text first. The markers are then replaced under shift_jis, so these
                 // characters reach the saved file as "～" and "-" rather than as characters that
                 // shift_jis cannot hold.
-                html = html.Replace(haba.GetString(b1), haba.GetString(haba.GetBytes(str1)));
-                html = html.Replace(haba.GetString(b2), haba.GetString(haba.GetBytes(str2)));
+                html = html.Replace(enc.GetString(b1), enc.GetString(enc.GetBytes(str1)));
+                html = html.Replace(enc.GetString(b2), enc.GetString(enc.GetBytes(str2)));
 
-                // From here haba is shift_jis, so the marker strings must have been placed in the
+                // From here enc is shift_jis, so the marker strings must have been placed in the
                 // page before this switch.
-                haba = Encoding.GetEncoding("shift_jis");
-                html = html.Replace(haba.GetString(haba.GetBytes(str1)), haba.GetString(haba.GetBytes("～")));
-                html = html.Replace(haba.GetString(haba.GetBytes(str2)), haba.GetString(haba.GetBytes("-")));
+                enc = Encoding.GetEncoding("shift_jis");
+                html = html.Replace(enc.GetString(enc.GetBytes(str1)), enc.GetString(enc.GetBytes("～")));
+                html = html.Replace(enc.GetString(enc.GetBytes(str2)), enc.GetString(enc.GetBytes("-")));
 
                 //取得したHTMLを保存する
                 string strFileName = _Exe_Dir + strSetDirName + strNames[intI][0] +".html";
