@@ -141,7 +141,7 @@ namespace TVKING_CS
 		{
 			DateTime endTime = startTime;
 
-			int ip = 0;
+			int intMinutes = 0;
 			string strEndTime = "";
 
 			strEndTime = this.DataSubstring(i,"height: ","",0,"px;\r\n",0);
@@ -158,11 +158,10 @@ namespace TVKING_CS
 			{
 				// The block height in pixels is turned into minutes as height/3 + 1, using integer
 				// division. For example, 90px gives 31 minutes.
-				int ipID = Convert.ToInt32(strEndTime)/3;
-				ip = ipID + 1;
+				intMinutes = Convert.ToInt32(strEndTime)/3 + 1;
 
 				//終了時間
-				endTime = endTime.AddMinutes((double)ip);
+				endTime = endTime.AddMinutes(intMinutes);
 
 				//分割時に日付を超越する場合がある。
 				if(endTime.CompareTo(startTime) <= 0)
