@@ -466,10 +466,10 @@ namespace TVKING_CS
 			// The file is opened in append mode with the system default encoding for each entry
 			// and closed right away. Each line is tab-separated as time, source file, field, and
 			// result.
-			StreamWriter sr = new StreamWriter(strPath,true,Encoding.Default);
+			StreamWriter sw = new StreamWriter(strPath,true,Encoding.Default);
 			
-			sr.WriteLine(DateTime.Now.ToString("yyyy/MM/dd HH:mm") + "\t" + this._FileName + "\t" + head + "\t" + contents);
-			sr.Close();
+			sw.WriteLine(DateTime.Now.ToString("yyyy/MM/dd HH:mm") + "\t" + this._FileName + "\t" + head + "\t" + contents);
+			sw.Close();
 
 		}
 
