@@ -384,8 +384,7 @@ namespace TVKING_CS
 			// search steps forward by one.
 			int intSeekPosition = 0;
 			string strTemp = strTarget;
-			string strOrign = "０１２３４５６７８９";
-			char[] cell = strOrign.ToCharArray();
+			char[] cell = NUMBER_WIDE.ToCharArray();
 
 
 			while(intSeekPosition != -1)
@@ -465,8 +464,7 @@ namespace TVKING_CS
 			// one-character-at-a-time rules.
 			int intSeekPosition = 0;
 			string strTemp = strTarget;
-			string strOrign = "0123456789";
-			char[] cell = strOrign.ToCharArray();
+			char[] cell = NUMBER_NARROW.ToCharArray();
 
 
 			while(intSeekPosition != -1)
@@ -544,8 +542,7 @@ namespace TVKING_CS
 			// characters are left as they are.
 			int intSeekPosition = 0;
 			string strTemp = strTarget;
-			string strOrign = "ＡＢＣＤＥＦＧＨＩＪＫＬＭＮＯＰＱＲＳＴＵＶＷＸＹＺａｂｃｄｅｆｇｈｉｊｋｌｍｎｏｐｑｒｓｔｕｖｗｘｙｚ";
-			char[] cell = strOrign.ToCharArray();
+			char[] cell = ALPHABET_WIDE.ToCharArray();
 
 
 			while(intSeekPosition != -1)
@@ -749,8 +746,7 @@ namespace TVKING_CS
 			// This is the reverse of Replace_Alphabet_Narrow.
 			int intSeekPosition = 0;
 			string strTemp = strTarget;
-			string strOrign = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
-			char[] cell = strOrign.ToCharArray();
+			char[] cell = ALPHABET_NARROW.ToCharArray();
 
 
 			while(intSeekPosition != -1)
